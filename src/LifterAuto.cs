@@ -45,7 +45,7 @@ public class LifterAuto : MonoBehaviour {
 		}
 	}
 	public bool CheckIsPillarMoving(){
-		return true;
+		return isPillarMoving;
 	}
 	void MovePillar(bool isMoving_){
 		if (isPillarMoving) {

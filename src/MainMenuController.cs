@@ -1,5 +1,4 @@
 using UnityEngine;
-using Events;
 using UnityEngine.UI;
 
 public class MainMenuController : MonoBehaviour

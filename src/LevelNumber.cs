@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelNumber : MonoBehaviour
+{
+	public int levelnumber;
+}

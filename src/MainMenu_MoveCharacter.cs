@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MainMenu_MoveCharacter : MonoBehaviour
+{
+	public static bool isMenuPlayerInputRestricted;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Marks the NPC that FloorMovement carries.
+public class NPCCharacterMove : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Marks a floor that LevelRotation turns.
+public class Rotating : MonoBehaviour
+{
+}
