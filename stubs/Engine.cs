@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -76,8 +75,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(string type) => gameObject.GetComponent(type);
-		public T GetComponentInParent<T>() where T : Component => gameObject.GetComponentInParent<T>();
 	}
 
 	public class Behaviour : Component
@@ -288,7 +285,7 @@ namespace UnityEngine
 
 	public class Material
 	{
-		public Color color = Color.white;
+		public Color color = new Color(1, 1, 1);
 	}
 
 	public class MeshRenderer : Behaviour
@@ -444,7 +441,8 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				// As the engine does, a script's exception is logged and the frame goes on.
+				Console.WriteLine($"Exception in {b.GetType().Name}.{message}: {e.InnerException}");
 			}
 		}
 

@@ -93,7 +93,6 @@ namespace UnityEngine
 
 		public static Color black => new Color(0, 0, 0);
 		public static Color blue => new Color(0, 0, 1);
-		public static Color white => new Color(1, 1, 1);
 		public static Color Lerp(Color x, Color y, float t) => new Color(Mathf.Lerp(x.r, y.r, t), Mathf.Lerp(x.g, y.g, t), Mathf.Lerp(x.b, y.b, t), Mathf.Lerp(x.a, y.a, t));
 		public override string ToString() => $"RGBA({r:F2}, {g:F2}, {b:F2}, {a:F2})";
 	}

@@ -11,7 +11,7 @@ using Xunit;
 /// <summary>
 /// Each test is a new run of the example: its boot and its typed commands, with what it prints kept.
 /// </summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
 	protected readonly StringWriter Output = new StringWriter();
 
@@ -28,6 +28,12 @@ public abstract class GameTest
 		GameManager.isMainMenuPopupOpen = false;
 		GameManager.FloorMovementGroupID = GameManager.RotationGroupID = -1;
 		Scenes.Boot(keepSaves);
+	}
+
+	// A script's exception is only logged by the engine, so it fails the test here.
+	public void Dispose()
+	{
+		Assert.DoesNotContain("Exception in", Output.ToString());
 	}
 
 	protected static void Run(params string[] commands)
