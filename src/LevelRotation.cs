@@ -41,12 +41,14 @@ public class LevelRotation : MonoBehaviour
 			
             if (Physics.Raycast(ray, out hit)) {
                 if (hit.transform.GetComponent<Rotating>() != null) {
-                        if (GameManager.RotationGroupID == -1) {
+                        if (GameManager.RotationGroupID == -1 && hit.transform == transform) {
+                            GameManager.RotationGroupID = GetInstanceID();
+                            rotating = true;
                         }
                 }
             }
         }
-		if (Input.GetMouseButton(0) && !GameManager.ManagerRef.isResetProgressing())
+		if (Input.GetMouseButton(0) && GameManager.RotationGroupID == GetInstanceID() && !GameManager.ManagerRef.isResetProgressing())
         {
             float ScreenAngle = Quaternion.FromToRotation(Vector3.up,( Input.mousePosition - CubePosScreen)).eulerAngles.z;
             if (RotationDirection == 0)
@@ -73,7 +75,7 @@ public class LevelRotation : MonoBehaviour
         }
         else
         {
-            PreviousScreenAngle = 0.0f;
+            PreviousScreenAngle = Quaternion.FromToRotation(Vector3.up,( Input.mousePosition - CubePosScreen)).eulerAngles.z;
             float ClosestDegree = Mathf.Floor( (m_Angle + 45f) / 90f) * 90f;
 
             NewRot = ClosestDegree - m_Angle;

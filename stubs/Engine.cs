@@ -13,6 +13,10 @@ namespace UnityEngine
 	public class Object
 	{
 		public string name;
+		static int lastInstanceID;
+		readonly int instanceID = ++lastInstanceID;
+
+		public int GetInstanceID() => instanceID;
 
 		public static void DontDestroyOnLoad(Object target)
 		{

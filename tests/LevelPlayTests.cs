@@ -72,7 +72,11 @@ public class LevelPlayTests : GameTest
 	[Fact]
 	public void ARotatedPlatformSnapsToARightAngleAndSetsThePlayerOnIt()
 	{
-		Run("drag 1000 1056 828 1250");
+		Named("Floor2").AddComponent<Rotating>();
+		Run("drag 828 384 600 384", "drag 1000 1056 1000 1300", "drag 252 384 1000 384");
+		Assert.Equal(0, Named("Platform").transform.eulerAngles.z, 3);
+
+		Run("drag 796 1180 700 1056");
 		Assert.NotEqual(0, Named("Platform").transform.eulerAngles.z);
 		Run("wait 1");
 		Assert.Equal(90, Named("Platform").transform.eulerAngles.z, 3);
@@ -85,9 +89,16 @@ public class LevelPlayTests : GameTest
 	[Fact]
 	public void ASmallTurnSnapsBack()
 	{
-		Run("drag 1000 1056 1000 1090", "wait 1");
+		Run("drag 796 1180 796 1700");
+		Assert.NotEqual(0, Named("Platform").transform.eulerAngles.z);
+		Run("wait 1");
 		Assert.Equal(0, Named("Platform").transform.eulerAngles.z, 3);
 		Assert.Equal(new Vector3(3, 2, 0).ToString(), Named("Platform").transform.position.ToString());
+
+		Run("drag 796 1180 764 1304");
+		Assert.Equal(0, Named("Platform").transform.eulerAngles.z, 3);
+		Run("wait 1");
+		Assert.Equal(-1, GameManager.RotationGroupID);
 	}
 
 	[Fact]
