@@ -6,13 +6,11 @@ using UnityEngine;
 public class FollowBoxFriendCube : MonoBehaviour
 {
 	public GameObject FollowingObj;
-	Vector3 TempPos;
 
 
 	// Update is called once per frame
 	void Update()
 	{
-		TempPos = FollowingObj.transform.position;
-		transform.position = TempPos;
+		transform.position = FollowingObj.transform.position;
 	}
 }

@@ -207,7 +207,7 @@ public class GameHUD : MonoBehaviour
 		yield return new WaitForSeconds(waitTime);
 
 		isWaitingBackButtonSecondPress = false;
-		QuitMessageTxt.gameObject.GetComponent<Text>().enabled = false;
+		QuitMessageTxt.enabled = false;
 	}
 
 	IEnumerator LevelExitMessageDelay(float waitTime)

@@ -20,8 +20,7 @@ public class HintManager : MonoBehaviour {
 			return string.Empty;
 		}
 		string HintText_ = "HelpText" + HintNumber;
-		string text_=LocalizationService.LocalizationRef.GetTextByKeyWithLocalize (HintText_, SaveManager.SaveManagerRef.GetLanguage ());
-		return text_;
+		return LocalizationService.LocalizationRef.GetTextByKeyWithLocalize (HintText_, SaveManager.SaveManagerRef.GetLanguage ());
 	}
 	public int GetMinimumVistEachLevel(){
 		return HintMinDisplayCount [HintNumber];

@@ -62,8 +62,7 @@ public class InputManager : MonoBehaviour {
 		RaycastHit hit;
 		
 		if (Physics.Raycast (ray, out hit)) {
-			GameObject hitObject = hit.transform.gameObject;
-			return hitObject;
+			return hit.transform.gameObject;
 		}
 		return null;
 	}
