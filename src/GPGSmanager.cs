@@ -38,12 +38,12 @@ public class GPGSmanager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		PlayGamesClientConfiguration Config1 = new PlayGamesClientConfiguration.Builder().Build();
+		PlayGamesClientConfiguration Config = new PlayGamesClientConfiguration.Builder().Build();
 		PlayGamesPlatform.DebugLogEnabled = true;
 
 		// Initialization and Activate must come before Authenticate, or Social calls do not reach
 		// Play Games.
-		PlayGamesPlatform.InitializeInstance(Config1);
+		PlayGamesPlatform.InitializeInstance(Config);
 		PlayGamesPlatform.Activate();
 
 		// Silent sign-in attempt; the true flag asks for no sign-in UI.

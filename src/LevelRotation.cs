@@ -10,8 +10,8 @@ public class LevelRotation : MonoBehaviour
     public bool playerRot;
     Vector3 CubePosScreen;
     Vector3 CubeRotation;
-    float Ypos;
-    float Xpos;
+    float YAngle;
+    float XAngle;
     float PreviousScreenAngle;
     RaycastHit hit;
     bool isAssignedToRotater;
@@ -20,8 +20,8 @@ public class LevelRotation : MonoBehaviour
     {
         CubePosScreen = Camera.main.WorldToScreenPoint(point);
 
-        Xpos = transform.localEulerAngles.x;
-        Ypos = transform.localEulerAngles.y;
+        XAngle = transform.localEulerAngles.x;
+        YAngle = transform.localEulerAngles.y;
 
     }
     void LateUpdate()
